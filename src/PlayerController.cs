@@ -1,0 +1,70 @@
+using UnityEngine;
+using System.Collections;
+
+public class PlayerController : MonoBehaviour {
+
+	public static PlayerController share;
+
+	public GameObject UIZoom;
+	public GameObject UINormal;
+	public GameObject CameraNormal;
+	public GameObject CameraZoom;
+	public GameObject currentCam;
+    public Transform BulletSpawner;
+    public GameObject Bullet;
+	bool zoom;
+	
+	void Start () {
+		share = this;
+		zoom = false;
+		currentCam = CameraNormal;
+	}
+
+	public void Zoom(bool a){
+		CameraNormal.SetActive (!a);
+		UINormal.SetActive (!a);
+		CameraZoom.SetActive(a);
+		UIZoom.SetActive (a);
+		if (a) {
+			currentCam = CameraNormal;		
+		} else {
+			currentCam = CameraZoom;
+		}
+	}
+
+	public void Shoot(){
+        Debug.DrawRay(BulletSpawner.position, 1000 * CameraZoom.transform.forward, Color.red, 10);
+        RaycastHit hit;
+		// Only Target and Victim tags are handled, and the collider hit must carry Biban. Any
+		// other hit zooms out after 1.5 s.
+		if (Physics.Raycast (BulletSpawner.position, CameraZoom.transform.forward, out hit, 2000)){
+			if(hit.transform.tag.Equals("Target") ||hit.transform.tag.Equals("Victim")){
+				hit.transform.GetComponent<Biban>().HitByRay(hit.point,hit.normal);
+			}else{
+				StartCoroutine(DelayZoomOut());
+			}
+		}
+		iTween.ShakeRotation(gameObject, 2*Vector3.one, 1);
+		// Every shot, hit or miss, shakes the view and triggers panic.
+		GameController.share.PanicAll ();
+	}
+
+	IEnumerator DelayZoomOut(){
+		yield return new WaitForSeconds(1.5f);
+		Zoom (false);	
+	}
+
+	void Update () {
+		if (Input.GetMouseButtonDown (1)) {
+			zoom = !zoom;
+			Zoom(zoom);
+		}
+
+		if (Input.GetKeyDown (KeyCode.Space)) {
+
+			Shoot ();
+		
+}
+		
+}
+}
