@@ -44,6 +44,9 @@ public class PlayerController : MonoBehaviour {
 				StartCoroutine(DelayZoomOut());
 			}
 		}
+		GameObject bullet = Instantiate (Bullet);
+		bullet.transform.position = BulletSpawner.position;
+		bullet.transform.rotation = CameraZoom.transform.rotation;
 		iTween.ShakeRotation(gameObject, 2*Vector3.one, 1);
 		// Every shot, hit or miss, shakes the view and triggers panic.
 		GameController.share.PanicAll ();
