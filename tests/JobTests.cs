@@ -136,7 +136,8 @@ public class JobTests {
 
 	[Fact]
 	public void ShootingTheVictimLoses() {
-		var victim = Play("Level1", "wait 0.5") == "" ? Find("Victim").position : default;
+		Play("Level1", "wait 0.5");
+		var victim = Find("Victim").position;
 		Go(Aim(MathF.Atan2(victim.x, victim.z - 0.5f) * 180 / MathF.PI));
 		Go("key Space", "wait 0.1");
 		Assert.EndsWith("animator Panic stopped", Line("Victim"));
