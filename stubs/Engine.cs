@@ -66,7 +66,7 @@ namespace UnityEngine {
 			transform = AddComponent<Transform>();
 			Host.all.Add(this);
 		}
-		public bool activeInHierarchy => activeSelf && (!transform.parent || transform.parent.gameObject.activeInHierarchy);
+		internal bool activeInHierarchy => activeSelf && (!transform.parent || transform.parent.gameObject.activeInHierarchy);
 		public T AddComponent<T>() where T : Component, new() {
 			var c = new T { gameObject = this };
 			components.Add(c);
