@@ -14,7 +14,9 @@ public class AIPanic : MonoBehaviour {
 	/// anim is only set in Start, and only when a child Animator exists.
 	/// </summary>
 	public void Panic(){
-		anim.Play ("Panic");
+		if (anim != null) {
+			anim.Play ("Panic");
+		}
 	}
 
 	void Update () {

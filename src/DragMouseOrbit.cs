@@ -59,10 +59,15 @@ public class DragMouseOrbit : MonoBehaviour
 	// Update is called once per frame
     void LateUpdate()
     {
+		if (Input.touchCount == 0)
+		{
+			velocityX = Mathf.Lerp(velocityX, 0, Time.deltaTime * smoothTime);
+			velocityY = Mathf.Lerp(velocityY, 0, Time.deltaTime * smoothTime);
+		}
 		if (Input.touchCount < 1) return;
 		
 		// Velocity is only replaced on a moving touch. A touch held still keeps adding the last
-		// velocity every frame.
+		// velocity every frame; it eases off while no finger is down.
 		if (Input.touches[0].phase==TouchPhase.Moved) {
 			velocityY = xSpeed *  Input.touches[0].deltaPosition.x ;
 			velocityX = -ySpeed *  Input.touches[0].deltaPosition.y ;		
@@ -74,12 +79,6 @@ public class DragMouseOrbit : MonoBehaviour
 		rotationYAxis = ClampAngle(rotationYAxis, xMinLimit, xMaxLimit);
 
 		transform.rotation = Quaternion.Euler(rotationXAxis, rotationYAxis, 0);
-		
-		if (Input.touchCount == 0)
-		{
-			velocityX = Mathf.Lerp(velocityX, 0, Time.deltaTime * smoothTime);
-			velocityY = Mathf.Lerp(velocityY, 0, Time.deltaTime * smoothTime);
-		}
     }
 
     /// <summary>

@@ -33,12 +33,11 @@ public class GameController : MonoBehaviour {
 					randomEffectHit.GetComponent<RandomEffect>().ChooseEffect();					
 					Targettxt.text = "Target : " + (TargetNumber-Target.Count) + "/" + TargetNumber ;
 					StartCoroutine(BackToNormalShootScreen());				
+					// Runs after each hit that removes a target, but it only acts once Target is empty.
+					StartCoroutine(FinishLevel());
 					break;
 				}
 			}
-			
-			// Runs after every non-victim hit, but it only acts once Target is empty.
-			StartCoroutine(FinishLevel());
 		}
 	}
 

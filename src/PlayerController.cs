@@ -21,14 +21,15 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	public void Zoom(bool a){
+		zoom = a;
 		CameraNormal.SetActive (!a);
 		UINormal.SetActive (!a);
 		CameraZoom.SetActive(a);
 		UIZoom.SetActive (a);
 		if (a) {
-			currentCam = CameraNormal;		
+			currentCam = CameraZoom;		
 		} else {
-			currentCam = CameraZoom;
+			currentCam = CameraNormal;
 		}
 	}
 

@@ -28,7 +28,7 @@ public class TimerController : MonoBehaviour {
 		if (timerClock.fillAmount < 0.3f) {
 			return 1;		
 		}
-		if (timerClock.fillAmount < 0.6f && timerClock.fillAmount > 0.3f) {
+		if (timerClock.fillAmount < 0.6f && timerClock.fillAmount >= 0.3f) {
 			return 2;
 		}
 		return 3;

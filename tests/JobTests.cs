@@ -65,6 +65,8 @@ public class JobTests {
 		Assert.Equal(20, Find("Player").eulerAngles.y, 0.5f);
 		Go("click Player ChangeSpeedZoom", "touch Moved -0.1 0", "wait 0.0167", "touch");
 		Assert.Equal(18.5f, Find("Player").eulerAngles.y, 0.5f);
+		Go("wait 3", "touch Stationary 0 0", "wait 0.1", "touch");
+		Assert.Equal(18.5f, Find("Player").eulerAngles.y, 0.5f);
 	}
 
 	[Fact]
@@ -165,6 +167,8 @@ public class JobTests {
 		Go("wait 0.2");
 		Assert.NotNull(Line("CameraNormal"));
 		Assert.Contains("\"Target : 0/2\"", Line("Targettxt"));
+		Go("mouse 1", "wait 0.05");
+		Assert.NotNull(Line("CameraZoom"));
 	}
 
 	[Fact]
