@@ -59,12 +59,12 @@ public class DragMouseOrbit : MonoBehaviour
 	// Update is called once per frame
     void LateUpdate()
     {
-		if (Input.touchCount == 0)
+		if (Input.touchCount < 1)
 		{
 			velocityX = Mathf.Lerp(velocityX, 0, Time.deltaTime * smoothTime);
 			velocityY = Mathf.Lerp(velocityY, 0, Time.deltaTime * smoothTime);
+			return;
 		}
-		if (Input.touchCount < 1) return;
 		
 		// Velocity is only replaced on a moving touch. A touch held still keeps adding the last
 		// velocity every frame; it eases off while no finger is down.

@@ -60,8 +60,7 @@ public class PlayerController : MonoBehaviour {
 
 	void Update () {
 		if (Input.GetMouseButtonDown (1)) {
-			zoom = !zoom;
-			Zoom(zoom);
+			Zoom(!zoom);
 		}
 
 		if (Input.GetKeyDown (KeyCode.Space)) {
