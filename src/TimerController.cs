@@ -5,7 +5,7 @@ public class TimerController : MonoBehaviour {
 	public static TimerController share;
 	public UnityEngine.UI.Image timerClock;
 	public float timeLeft = 300.0f;
-	float temp;
+	float totalTime;
 	bool StartCount;
 	void Awake () {
 		share = this;
@@ -14,7 +14,7 @@ public class TimerController : MonoBehaviour {
 	
 	public void TimerCount(float countdown = 1){
 		timeLeft = countdown;
-		temp = countdown;
+		totalTime = countdown;
 		StartCount = true;
 	}
 
@@ -43,9 +43,9 @@ public class TimerController : MonoBehaviour {
 	void Update () {
 		if ( StartCount ) {
 			timeLeft -= Time.deltaTime;
-			// temp holds the starting length so the clock shows the fraction remaining. For
+			// totalTime holds the starting length so the clock shows the fraction remaining. For
 			// example, 60 s left of 120 s fills half.
-			timerClock.fillAmount = timeLeft / temp;
+			timerClock.fillAmount = timeLeft / totalTime;
 			if (timeLeft < 0) {
 				StartCount = false;
 				GameController.share.LoseGameCall();
