@@ -73,10 +73,8 @@ public class AIMoving : MonoBehaviour {
 		if (Listpath.childCount == 0) {
 			return;		
 		}
-		float Distance = 0;
-		Quaternion targetRotation = new Quaternion ();
-		Distance = Vector3.Distance (transform.position, Listpath.GetChild (currentPathObj).position);
-		targetRotation = Quaternion.LookRotation (Listpath.GetChild (currentPathObj).position - transform.position,Vector3.up);
+		float Distance = Vector3.Distance (transform.position, Listpath.GetChild (currentPathObj).position);
+		Quaternion targetRotation = Quaternion.LookRotation (Listpath.GetChild (currentPathObj).position - transform.position,Vector3.up);
 		transform.rotation = Quaternion.Slerp (transform.rotation, targetRotation, Time.deltaTime * 12);		
 		if (Distance <= far) {
 			currentPathObj++;
@@ -105,12 +103,12 @@ public class AIMoving : MonoBehaviour {
 		this.transform.Translate (Vector3.forward * Time.deltaTime * currentSpeed);
 	}
 	float ang = 0;
-	void OnCollisionStay(Collision orther){
-		if (orther.transform.tag.Equals ("Stair")) {
-			float eulerAngle = Mathf.Abs (orther.transform.eulerAngles.y - transform.eulerAngles.y);
+	void OnCollisionStay(Collision other){
+		if (other.transform.tag.Equals ("Stair")) {
+			float yawDifference = Mathf.Abs (other.transform.eulerAngles.y - transform.eulerAngles.y);
 			// A yaw difference of 90 to 270 degrees counts as facing against the stair. Pitch
 			// steps 10 per contact and is clamped to ±25.
-			if (eulerAngle >= 90 && eulerAngle <= 270) {
+			if (yawDifference >= 90 && yawDifference <= 270) {
 				ang += 10;
 				if (ang > 25) {
 					ang = 25;
