@@ -9,19 +9,19 @@ public class Biban : MonoBehaviour {
 	void Start () {
 	}
 
-	public void HitByRay(Vector3 point, Vector3 angle){
-		GetComponent<Rigidbody>().AddForceAtPosition (angle*force,point);
+	public void HitByRay(Vector3 point, Vector3 normal){
+		GetComponent<Rigidbody>().AddForceAtPosition (normal*force,point);
 		// Passes the root object because GameController checks that object's tag and matches whole
 		// characters in its Target list.
 		GameController.share.TrungDan(transform.root.gameObject);
 		GameObject blood = Instantiate(Blood);
 		blood.transform.position = point;
-		blood.transform.eulerAngles = angle*-1;
+		blood.transform.eulerAngles = normal*-1;
 		blood.transform.parent = transform;
 
 		GameObject wound = Instantiate (Wound);
 		wound.transform.position = point;
-		wound.transform.eulerAngles = angle*-1;
+		wound.transform.eulerAngles = normal*-1;
 		wound.transform.parent = transform;
 
 		if (GetComponentInParent<Animator> () != null) {
