@@ -24,8 +24,8 @@ public class ChooseMapController : MonoBehaviour {
 		Advertisement.Show();
 	}
 
-	public void OnClick_LoadScene(string d) {
-			Application.LoadLevel(d);
+	public void OnClick_LoadScene(string sceneName) {
+			Application.LoadLevel(sceneName);
 	}
 
 	public void OnClick_OpenMap(string name){

@@ -11,25 +11,25 @@ public class GameController : MonoBehaviour {
 	public GameObject randomEffectHit;
 	public List<GameObject> Target;
 	int TargetNumber;
-	bool paniced;
+	bool panicked;
 	void Start () {
 		share = this;
-		paniced = false;
+		panicked = false;
 		// TargetNumber keeps the starting count for the progress text, because Target shrinks as
 		// targets are hit.
 		TargetNumber = Target.Count;
 		TimerController.share.TimerCount (time);	
 	}
-	public void TrungDan(GameObject a){
-		if (a.tag.Equals ("Victim")) {
+	public void TrungDan(GameObject hitObject){
+		if (hitObject.tag.Equals ("Victim")) {
 			StartCoroutine(BackToNormalShootScreen());							
 			StartCoroutine(LoseGame());				
 		}else{		
 			// Removing inside foreach works only because of the break. Continuing to iterate after
 			// Remove would throw.
-			foreach (GameObject b in Target) {
-			if(a== b){					
-					Target.Remove(b);					
+			foreach (GameObject target in Target) {
+			if(hitObject== target){					
+					Target.Remove(target);					
 					randomEffectHit.GetComponent<RandomEffect>().ChooseEffect();					
 					Targettxt.text = "Target : " + (TargetNumber-Target.Count) + "/" + TargetNumber ;
 					StartCoroutine(BackToNormalShootScreen());				
@@ -79,10 +79,10 @@ public class GameController : MonoBehaviour {
 	public void PanicAll(){
 		// Victims are told to panic only on the first shot of the scene, although Shoot calls this
 		// every time.
-		if (paniced) {
+		if (panicked) {
 			return;		
 		}
-		paniced = true;
+		panicked = true;
 		GameObject[] victim = GameObject.FindGameObjectsWithTag("Victim");
 		if (victim.Length >= 1) {
 			for (int i =0;i < victim.Length ;i ++){

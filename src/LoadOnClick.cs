@@ -8,8 +8,8 @@ public class LoadOnClick : MonoBehaviour {
 	/// <summary>
 	/// Loads the scene whose name is passed from the UI button.
 	/// </summary>
-	public void OnClick_LoadScene(string d) {
-			Application.LoadLevel(d);
+	public void OnClick_LoadScene(string sceneName) {
+			Application.LoadLevel(sceneName);
 	}
 
 	void Update () {

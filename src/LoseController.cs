@@ -18,8 +18,8 @@ public class LoseController : MonoBehaviour {
         iTween.ValueTo (this.gameObject, iTween.Hash ("time", 2f, "from", 0, "to", 1, "easetype", iTween.EaseType.easeInBounce, "onupdate", "ApplyScale", "oncomplete", "CompleteScale"));
     }
 
-    void ApplyScale(float a) {
-        this.transform.localScale = Vector3.one * a;
+    void ApplyScale(float scale) {
+        this.transform.localScale = Vector3.one * scale;
     }
 
 	// Update is called once per frame

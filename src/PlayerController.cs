@@ -20,13 +20,13 @@ public class PlayerController : MonoBehaviour {
 		currentCam = CameraNormal;
 	}
 
-	public void Zoom(bool a){
-		zoom = a;
-		CameraNormal.SetActive (!a);
-		UINormal.SetActive (!a);
-		CameraZoom.SetActive(a);
-		UIZoom.SetActive (a);
-		if (a) {
+	public void Zoom(bool zoomIn){
+		zoom = zoomIn;
+		CameraNormal.SetActive (!zoomIn);
+		UINormal.SetActive (!zoomIn);
+		CameraZoom.SetActive(zoomIn);
+		UIZoom.SetActive (zoomIn);
+		if (zoomIn) {
 			currentCam = CameraZoom;		
 		} else {
 			currentCam = CameraNormal;

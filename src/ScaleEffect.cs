@@ -20,8 +20,8 @@ public class ScaleEffect : MonoBehaviour {
 		gameObject.SetActive (false);
 	}
 
-	void ApplyScale(float d){
-		transform.localScale = d * Vector3.one;
+	void ApplyScale(float scale){
+		transform.localScale = scale * Vector3.one;
 	}
 
 

@@ -12,16 +12,16 @@ public class ShowRankController : MonoBehaviour {
 		share = this;
 	}
 
-	public void ShowRank(int i){
+	public void ShowRank(int starCount){
 		if (GetComponent<AudioSource> () != null) {
 			GetComponent<AudioSource>().Play();		
 		}
-		// All stars are greyed first and then the first i are lit, so i must not exceed
-		// Listrank.Count.
-		foreach (GameObject a in Listrank) {
-			a.GetComponent<Image>().color = Color.grey;
+		// All stars are greyed first and then the first starCount are lit, so starCount must not
+		// exceed Listrank.Count.
+		foreach (GameObject star in Listrank) {
+			star.GetComponent<Image>().color = Color.grey;
 		}
-		for (int j = 0; j< i; j++) {
+		for (int j = 0; j< starCount; j++) {
 			Listrank[j].GetComponent<Image>().color = Color.white;
 		}
 		// Scales the panel in over 0.8 s. The back button appears only when that finishes.
@@ -31,8 +31,8 @@ public class ShowRankController : MonoBehaviour {
         newEffect.transform.position = PlayerController.share.CameraNormal.transform.position + new Vector3(0,0,2);
 	}
 	
-	void ApplyScale(float d){
-		transform.localScale = d * Vector3.one;
+	void ApplyScale(float scale){
+		transform.localScale = scale * Vector3.one;
 	}
 	
 	void CompleteScale(){
